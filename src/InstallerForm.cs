@@ -3,6 +3,7 @@ using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -28,6 +29,8 @@ namespace FenlaRix
         private List<string> files;
 
         private string installPath;
+
+        private readonly string assetsUrl = ConfigurationManager.AppSettings["AssetsUrl"] ?? "https://assets.studio.example/games/videogame/";
 
         private readonly WebClient client = new WebClient();
 
@@ -200,6 +203,10 @@ namespace FenlaRix
                                 case 1:
                                     File.Delete(array[0]);
                                     break;
+                                case 2:
+                                    File.Delete(array[0]);
+                                    Directory.Delete(array[1]);
+                                    break;
                                 case 3:
                                     File.Delete(array[0]);
                                     File.Delete(array[1]);
@@ -251,8 +258,8 @@ namespace FenlaRix
             downloader.DownloadDataCompleted += Downloader_Download_Completed;
             downloader.DownloadFileCompleted += Downloader_Download_File_Complete;
             downloader.Credentials = CredentialCache.DefaultCredentials;
-            version = client.DownloadString("https://assets.studio.example/games/videogame/version.txt").Replace("\r", string.Empty).Replace("\n", string.Empty);
-            mainExecutable = client.DownloadString("https://assets.studio.example/games/videogame/" + version + "/MainExecutable.txt").Replace("\r", string.Empty).Replace("\n", string.Empty);
+            version = client.DownloadString(assetsUrl + "version.txt").Replace("\r", string.Empty).Replace("\n", string.Empty);
+            mainExecutable = client.DownloadString(assetsUrl + version + "/MainExecutable.txt").Replace("\r", string.Empty).Replace("\n", string.Empty);
             Text = "PrilafenGame Setup v." + version;
             label3.Text = "Dieser Assistent wird PrilafenGame " + version;
             backButton.Visible = false;
@@ -301,7 +308,7 @@ namespace FenlaRix
             currentDownloadProgress.Text = "0%";
             currentDownloadSize.Text = "0MB / 0MB";
             string tempFile = Path.GetTempFileName();
-            downloader.DownloadFileAsync(new Uri("https://assets.studio.example/games/videogame/" + version + "/" + files[currentDownload]), tempFile);
+            downloader.DownloadFileAsync(new Uri(assetsUrl + version + "/" + files[currentDownload]), tempFile);
             tempFiles.Add(files[currentDownload], tempFile);
             currentDownloadLabel.Text = files[currentDownload];
         }
@@ -333,7 +340,7 @@ namespace FenlaRix
                 MessageBox.Show("Folgender Fehler ist aufgetreten: " + e.Error.InnerException.Message, "FenlaRix | Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 if (MessageBox.Show("Möchten Sie es erneut versuchen?", "FenlaRix | Error", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    downloader.DownloadDataAsync(new Uri("https://assets.studio.example/games/videogame/" + version + "/" + files[currentDownload]));
+                    downloader.DownloadDataAsync(new Uri(assetsUrl + version + "/" + files[currentDownload]));
                     return;
                 }
                 page = -2;
@@ -345,7 +352,7 @@ namespace FenlaRix
                 MessageBox.Show("Folgender Fehler ist aufgetreten: " + e.Error.Message, "FenlaRix | Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 if (MessageBox.Show("Möchten Sie es erneut versuchen?", "FenlaRix | Error", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    downloader.DownloadDataAsync(new Uri("https://assets.studio.example/games/videogame/" + version + "/" + files[currentDownload]));
+                    downloader.DownloadDataAsync(new Uri(assetsUrl + version + "/" + files[currentDownload]));
                     return;
                 }
                 page = -2;
@@ -363,7 +370,7 @@ namespace FenlaRix
             currentDownloadProgressBar.Value = 0;
             currentDownloadProgress.Text = "0%";
             currentDownloadSize.Text = "0MB / 0MB";
-            downloader.DownloadDataAsync(new Uri("https://assets.studio.example/games/videogame/" + version + "/" + files[currentDownload]));
+            downloader.DownloadDataAsync(new Uri(assetsUrl + version + "/" + files[currentDownload]));
             currentDownloadLabel.Text = files[currentDownload];
         }
 
@@ -425,7 +432,7 @@ namespace FenlaRix
                     welcomePanel.Visible = false;
                     licensePanel.Visible = true;
                     nextButton.Enabled = false;
-                    string license = client.DownloadString("https://assets.studio.example/games/videogame/license.rtf");
+                    string license = client.DownloadString(assetsUrl + "license.rtf");
                     licenseTextBox.Rtf = license;
                     licenseTextBox.ReadOnly = true;
                     licenseTextBox.BackColor = Color.White;
@@ -445,7 +452,7 @@ namespace FenlaRix
                     DriveInfo drive = DriveInfo.GetDrives()[0];
                     freeSpaceLabel.Text = "Freier Speicher: " + FormatBytes(drive.AvailableFreeSpace);
                     long neededSize;
-                    if (long.TryParse(client.DownloadString("https://assets.studio.example/games/videogame/" + version + "/size.txt").Replace("\r", string.Empty).Replace("\n", string.Empty), out neededSize))
+                    if (long.TryParse(client.DownloadString(assetsUrl + version + "/size.txt").Replace("\r", string.Empty).Replace("\n", string.Empty), out neededSize))
                     {
                         size = neededSize;
                         neededSpaceLabel.Text = "Benötigter Speicher: " + FormatBytes(neededSize);
@@ -480,12 +487,12 @@ namespace FenlaRix
                         infoLabel.Text = "Bitte warten Sie, während das Setup die benötigten Dateien herunterlädt.";
                         nextButton.Enabled = false;
                         backButton.Enabled = false;
-                        files = client.DownloadString("https://assets.studio.example/games/videogame/" + version + ".txt").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+                        files = client.DownloadString(assetsUrl + version + ".txt").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                         maxDownloads = files.Count - 1;
                         currentDownload = 0;
                         currentDownloadLabel.Text = files[currentDownload];
                         string tempFile = Path.GetTempFileName();
-                        downloader.DownloadFileAsync(new Uri("https://assets.studio.example/games/videogame/" + version + "/" + files[currentDownload]), tempFile);
+                        downloader.DownloadFileAsync(new Uri(assetsUrl + version + "/" + files[currentDownload]), tempFile);
                         tempFiles.Add(files[currentDownload], tempFile);
                         page++;
                     }
@@ -499,12 +506,12 @@ namespace FenlaRix
                     infoLabel.Text = "Bitte warten Sie, während das Setup die benötigten Dateien herunterlädt.";
                     nextButton.Enabled = false;
                     backButton.Enabled = false;
-                    files = client.DownloadString("https://assets.studio.example/games/videogame/" + version + ".txt").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+                    files = client.DownloadString(assetsUrl + version + ".txt").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                     maxDownloads = files.Count - 1;
                     currentDownload = 0;
                     currentDownloadLabel.Text = files[currentDownload];
                     string tempFile = Path.GetTempFileName();
-                    downloader.DownloadFileAsync(new Uri("https://assets.studio.example/games/videogame/" + version + "/" + files[currentDownload]), tempFile);
+                    downloader.DownloadFileAsync(new Uri(assetsUrl + version + "/" + files[currentDownload]), tempFile);
                     tempFiles.Add(files[currentDownload], tempFile);
                     break;
                 }
@@ -663,7 +670,7 @@ namespace FenlaRix
         private static void CreateShortcut(string shortcutName, string shortcutPath, string targetFileLocation, string description, string iconLocation)
         {
             string shortcutLocation = shortcutPath + "\\" + shortcutName + ".lnk";
-            WshShell shell = (WshShell)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("72C24DD5-D70A-438B-8A42-98424B88AFB8")));
+            WshShell shell = new WshShell();
             IWshShortcut shortcut = (IWshShortcut)shell.CreateShortcut(shortcutLocation);
             shortcut.Description = description;
             shortcut.IconLocation = iconLocation;
