@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Microsoft.Win32;
 using Xunit;
 
 namespace FenlaRix.Tests
