@@ -195,6 +195,7 @@ namespace FenlaRix
                     string batchPath = Path.GetTempPath() + "uninstall.bat";
                     using (StreamWriter streamWriter = File.CreateText(batchPath))
                     {
+                        streamWriter.WriteLine("timeout /t 2 /nobreak > nul");
                         if (File.Exists(Environment.CurrentDirectory + "\\Shortcuts"))
                         {
                             string[] array = File.ReadAllLines(Environment.CurrentDirectory + "\\Shortcuts");
@@ -289,11 +290,17 @@ namespace FenlaRix
             if (e.Error?.InnerException != null)
             {
                 MessageBox.Show("Folgender Fehler ist aufgetreten: " + e.Error.InnerException.Message, "FenlaRix | Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                page = -2;
+                nextButton.Enabled = true;
+                nextButton.PerformClick();
                 return;
             }
             if (e.Error != null)
             {
                 MessageBox.Show("Folgender Fehler ist aufgetreten: " + e.Error.Message, "FenlaRix | Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                page = -2;
+                nextButton.Enabled = true;
+                nextButton.PerformClick();
                 return;
             }
             if (currentDownload >= maxDownloads)
@@ -449,7 +456,7 @@ namespace FenlaRix
                     infoLabel.Text = "Bitte wählen sie den Programmordner für die Installation aus.";
                     destinationPanel.Visible = true;
                     fileNameTextBox.Text = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Prilafen Studios\\PrilafenGame";
-                    DriveInfo drive = DriveInfo.GetDrives()[0];
+                    DriveInfo drive = new DriveInfo(Path.GetPathRoot(fileNameTextBox.Text));
                     freeSpaceLabel.Text = "Freier Speicher: " + FormatBytes(drive.AvailableFreeSpace);
                     long neededSize;
                     if (long.TryParse(client.DownloadString(assetsUrl + version + "/size.txt").Replace("\r", string.Empty).Replace("\n", string.Empty), out neededSize))
@@ -589,7 +596,7 @@ namespace FenlaRix
                         uninstallKey.SetValue("DisplayVersion", version, RegistryValueKind.String);
                         uninstallKey.SetValue("EstimatedSize", size / 1024L, RegistryValueKind.DWord);
                         uninstallKey.SetValue("HelpLink", "https://studio.example", RegistryValueKind.String);
-                        uninstallKey.SetValue("InstallDate", DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString(), RegistryValueKind.String);
+                        uninstallKey.SetValue("InstallDate", DateTime.Now.ToString("yyyyMMdd"), RegistryValueKind.String);
                         uninstallKey.SetValue("InstallLocation", installPath, RegistryValueKind.String);
                         uninstallKey.SetValue("NoModify", 0, RegistryValueKind.DWord);
                         uninstallKey.SetValue("NoRepair", 0, RegistryValueKind.DWord);
@@ -702,7 +709,7 @@ namespace FenlaRix
                     infoLabel.Text = "Bitte wählen sie den Programmordner für die Installation aus.";
                     destinationPanel.Visible = true;
                     fileNameTextBox.Text = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Prilafen Studios\\PrilafenGame";
-                    DriveInfo drive = DriveInfo.GetDrives()[0];
+                    DriveInfo drive = new DriveInfo(Path.GetPathRoot(fileNameTextBox.Text));
                     freeSpaceLabel.Text = "Freier Speicher: " + FormatBytes(drive.AvailableFreeSpace);
                     break;
                 case 4:
@@ -724,7 +731,9 @@ namespace FenlaRix
             };
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                startMenuDestinationTextBox.Text = dialog.SelectedPath.Substring(dialog.SelectedPath.IndexOf("Programs\\") + 9) + "\\Prilafen Studios\\PrilafenGame\\";
+                string selectedPath = dialog.SelectedPath + "\\";
+                int programsIndex = selectedPath.IndexOf("Programs\\");
+                startMenuDestinationTextBox.Text = (programsIndex < 0 ? selectedPath : selectedPath.Substring(programsIndex + 9)) + "Prilafen Studios\\PrilafenGame\\";
             }
         }
 
@@ -734,7 +743,7 @@ namespace FenlaRix
             {
                 return;
             }
-            if (page == -1 || page == -3 || page == 6)
+            if (page == -1 || page == -3 || (page == 6 && nextButton.Enabled))
             {
                 nextButton.PerformClick();
                 return;

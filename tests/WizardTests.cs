@@ -149,10 +149,10 @@ namespace FenlaRix.Tests
                 {
                     wizard.Answers.Enqueue(DialogResult.OK);
                     wizard.StartDownload(Wizard.TempFolder());
-                    Wizard.Pump(() => wizard.Messages.Count == 1);
+                    Wizard.Pump(() => wizard.Form.Text.EndsWith(" | Error"));
                     Assert.StartsWith("Folgender Fehler ist aufgetreten: ", wizard.Messages[0]);
                     Assert.Contains("404", wizard.Messages[0]);
-                    Assert.False(wizard.Get<Button>("nextButton").Enabled);
+                    Assert.Equal("Schliessen", wizard.Text("nextButton"));
                 }
             }
             finally
