@@ -197,20 +197,20 @@ namespace FenlaRix
                         streamWriter.WriteLine("timeout /t 2 /nobreak > nul");
                         if (File.Exists(Environment.CurrentDirectory + "\\Shortcuts"))
                         {
-                            string[] array = File.ReadAllLines(Environment.CurrentDirectory + "\\Shortcuts");
-                            switch (array.Length)
+                            string[] shortcuts = File.ReadAllLines(Environment.CurrentDirectory + "\\Shortcuts");
+                            switch (shortcuts.Length)
                             {
                                 case 1:
-                                    File.Delete(array[0]);
+                                    File.Delete(shortcuts[0]);
                                     break;
                                 case 2:
-                                    File.Delete(array[0]);
-                                    Directory.Delete(array[1]);
+                                    File.Delete(shortcuts[0]);
+                                    Directory.Delete(shortcuts[1]);
                                     break;
                                 case 3:
-                                    File.Delete(array[0]);
-                                    File.Delete(array[1]);
-                                    Directory.Delete(array[2]);
+                                    File.Delete(shortcuts[0]);
+                                    File.Delete(shortcuts[1]);
+                                    Directory.Delete(shortcuts[2]);
                                     break;
                             }
                             File.Delete(Environment.CurrentDirectory + "\\Shortcuts");
