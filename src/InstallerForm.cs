@@ -174,7 +174,7 @@ namespace FenlaRix
             InitializeComponent();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void InstallerForm_Load(object sender, EventArgs e)
         {
             if (Environment.CommandLine.Contains("-uninstall"))
             {
@@ -254,9 +254,9 @@ namespace FenlaRix
                 page = -1;
                 return;
             }
-            downloader.DownloadProgressChanged += Downloader_Progress_Changed;
-            downloader.DownloadDataCompleted += Downloader_Download_Completed;
-            downloader.DownloadFileCompleted += Downloader_Download_File_Complete;
+            downloader.DownloadProgressChanged += Downloader_DownloadProgressChanged;
+            downloader.DownloadDataCompleted += Downloader_DownloadDataCompleted;
+            downloader.DownloadFileCompleted += Downloader_DownloadFileCompleted;
             downloader.Credentials = CredentialCache.DefaultCredentials;
             version = client.DownloadString(assetsUrl + "version.txt").Replace("\r", string.Empty).Replace("\n", string.Empty);
             mainExecutable = client.DownloadString(assetsUrl + version + "/MainExecutable.txt").Replace("\r", string.Empty).Replace("\n", string.Empty);
@@ -275,7 +275,7 @@ namespace FenlaRix
             nextButton.PerformClick();
         }
 
-        private void Downloader_Progress_Changed(object sender, DownloadProgressChangedEventArgs e)
+        private void Downloader_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             currentDownloadProgressBar.Value = e.ProgressPercentage;
             currentDownloadProgress.Text = e.ProgressPercentage + "%";
@@ -284,7 +284,7 @@ namespace FenlaRix
             downloadProgress.Text = (e.ProgressPercentage / 3) + "%";
         }
 
-        private void Downloader_Download_File_Complete(object sender, AsyncCompletedEventArgs e)
+        private void Downloader_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
             if (e.Error?.InnerException != null)
             {
@@ -339,7 +339,7 @@ namespace FenlaRix
             return target.StartsWith(root, StringComparison.OrdinalIgnoreCase) ? target : null;
         }
 
-        private void Downloader_Download_Completed(object sender, DownloadDataCompletedEventArgs e)
+        private void Downloader_DownloadDataCompleted(object sender, DownloadDataCompletedEventArgs e)
         {
             if (e.Error?.InnerException != null)
             {
@@ -736,7 +736,7 @@ namespace FenlaRix
             }
         }
 
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void InstallerForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (e.CloseReason != CloseReason.UserClosing)
             {
@@ -1523,8 +1523,8 @@ namespace FenlaRix
             MaximizeBox = false;
             Name = "InstallerForm";
             Text = "PrilafenGame Setup";
-            FormClosing += Form1_FormClosing;
-            Load += Form1_Load;
+            FormClosing += InstallerForm_FormClosing;
+            Load += InstallerForm_Load;
             ((ISupportInitialize)wizardBox).EndInit();
             welcomePanel.ResumeLayout(false);
             welcomePanel.PerformLayout();
