@@ -438,8 +438,7 @@ namespace FenlaRix
                     welcomePanel.Visible = false;
                     licensePanel.Visible = true;
                     nextButton.Enabled = false;
-                    string license = client.DownloadString(assetsUrl + "license.rtf");
-                    licenseTextBox.Rtf = license;
+                    licenseTextBox.Rtf = client.DownloadString(assetsUrl + "license.rtf");
                     licenseTextBox.ReadOnly = true;
                     licenseTextBox.BackColor = Color.White;
                     infoPanel.Visible = true;
