@@ -422,7 +422,7 @@ namespace FenlaRix
                     supportLabel.Text = "kontaktieren Sie bitte den Support.";
                     supportLabel.Location = new Point(22, 152);
                     supportLabel.AutoSize = true;
-                    supportLabel.Margin = Margin = new Padding(4, 0, 4, 0);
+                    supportLabel.Margin = new Padding(4, 0, 4, 0);
                     welcomePanel.Controls.Add(supportLabel);
                     cancelButton.Enabled = false;
                     nextButton.Select();
